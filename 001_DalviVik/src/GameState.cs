@@ -17,6 +17,17 @@ namespace DalviVik
         Charts,
         About,
         GameOver,
-        Help
+        Help,
+        LogoDisplay,
+        MainMenu,
+        HardenessMenu,
+        ScoreMenu,
+        AboutMenu,
+        AboutLoad,
+        ExitLoad,
+        MainGameLoad,
+        MainGame,
+        MainGame_ConfirmPause,
+        Mainbody_GameOver
     }
 }

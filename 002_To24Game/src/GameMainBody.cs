@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
-using WPXnaAdvertising.WPAdvert;
 using DalviVik;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Audio;
@@ -294,13 +293,13 @@ namespace To24Game
         public void Update(GameTime gameTime, GetTouch getTouch, Random paramRandom)
         {
             Point tempPoint = default(Point);
-            bool isTap = getTouch.IsTap(ref tempPoint);
+            bool isTap = getTouch.IsTap(out tempPoint);
 
             #region Exit Or Back
             // Each back press toggles the exit overlay. The system box is opened only when the
             // overlay turns on and no Guide dialog is already showing, because only one can be
             // shown at a time.
-            if (Procedures.ProceduresState == GameState.BackForePage)
+            if (Procedures.ProceduresState == GameState.MainGame_ConfirmPause)
             {
                 if ((isExit = !isExit))
                 {
@@ -520,16 +519,16 @@ namespace To24Game
                         }
                         break;
                     case GameHours.YouWin:
-                        // Continue restarts through GameState.StartGame. To menu clears to the
-                        // menu and sets StartGame as the next state.
+                        // Continue restarts through GameState.Mainbody_GameOver. To menu clears
+                        // to the menu and sets Mainbody_GameOver as the next state.
                         if (isTap && matrixs["ContinueBtn"].Bounds.Contains(tempPoint))
                         {
-                            Procedures.Goto(GameState.StartGame);
+                            Procedures.Goto(GameState.Mainbody_GameOver);
                         }
                         else if (isTap && matrixs["ToMenuBtn"].Bounds.Contains(tempPoint))
                         {
-                            Procedures.Clrscr(GameState.StartMenu);
-                            Procedures.ProceduresState = GameState.StartGame;
+                            Procedures.Clrscr(GameState.MainMenu);
+                            Procedures.ProceduresState = GameState.Mainbody_GameOver;
                         }
                         else
                         {
@@ -744,7 +743,7 @@ namespace To24Game
                 switch (response.Value)
                 {
                     case 0:
-                        Procedures.Clrscr(GameState.StartMenu);
+                        Procedures.Clrscr(GameState.MainMenu);
                         break;
                     case 1:
                         isExit = false;
@@ -753,7 +752,7 @@ namespace To24Game
             }
         }
         /// <summary>
-        /// Handles the overlay buttons. Cancel hides it, OK leaves to the start-game state, and the
+        /// Handles the overlay buttons. Cancel hides it, OK leaves to the game-over state, and the
         /// sound button flips the stored setting between 0 (on) and 1.
         /// </summary>
         private void Exiting(bool isTap, bool IsDown, Point tempPoint)
@@ -764,7 +763,7 @@ namespace To24Game
             }
             else if (isTap && matrixs["OKBtn"].Bounds.Contains(tempPoint))
             {
-                Procedures.Goto(GameState.StartGame);
+                Procedures.Goto(GameState.Mainbody_GameOver);
             }
             else
             {
