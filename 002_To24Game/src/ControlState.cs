@@ -39,10 +39,12 @@ namespace To24Game
 
         ~ControlState()
         {
-            Boolean tempHas = IniData.InitSave("TFtest");
+            IniData.InitSave("TFtest");
         }
 
         private GetTouch getTouch;
+        //上一帧Esc键(代替手机Back键)是否按下
+        private bool isEscapeDown;
         //游戏主体处理类
         private GameMainBody gameMainBody;
 
@@ -72,6 +74,7 @@ namespace To24Game
         public ControlState(Game NowGame)
         {
             timerTrademark = 0;
+            Procedures.Clrscr(GameState.LogoDisplay);
             // The logo comes from its own content folder. LoadGame later unloads it and switches
             // the folder to Content\Data.
             NowGame.Content.RootDirectory = "Content\\Logo";
@@ -91,8 +94,10 @@ namespace To24Game
         {
             #region Windows Phone 特殊处理
             // The phone's Back key exits from top-level screens. During play it asks to pause, and
-            // anywhere else it returns to the previous state.
-            if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed)
+            // anywhere else it returns to the previous state. On the desktop the Escape key stands
+            // for it, once per press.
+            bool tempEscape = Keyboard.GetState().IsKeyDown(Keys.Escape);
+            if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed || (tempEscape && !isEscapeDown))
             {
                 switch (Procedures.ProceduresState)
                 {
@@ -111,6 +116,7 @@ namespace To24Game
                         break;
                 }
             }
+            isEscapeDown = tempEscape;
             #endregion
             switch (Procedures.ProceduresState)
             {

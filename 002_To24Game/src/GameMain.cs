@@ -48,7 +48,8 @@ namespace To24Game
 
         protected override void UnloadContent()
         {
-
+            // The finalizer of ControlState never runs on exit, so the settings are saved here.
+            IniData.InitSave("TFtest");
         }
 
         protected override void Update(GameTime gameTime)
