@@ -1,0 +1,43 @@
+// Stand-in for the phone's touch screen: MonoGame DesktopGL feeds no touch, so each frame this
+// component turns the left mouse button into one finger on MonoGame's TouchPanel (Pressed when it
+// goes down, Moved while held, Released when it comes up), through TouchPanel's internal AddEvent.
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Input.Touch;
+
+namespace PhoneStubs
+{
+    public class TouchScreen : GameComponent
+    {
+        private static readonly MethodInfo addEvent = typeof(TouchPanel).GetMethod("AddEvent",
+            BindingFlags.Static | BindingFlags.NonPublic, null,
+            new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) }, null);
+
+        private bool isDown;
+
+        public TouchScreen(Game game) : base(game)
+        {
+        }
+
+        /// <summary>
+        /// Feeds one finger's state to TouchPanel, as the phone's screen would.
+        /// </summary>
+        public static void Touch(TouchLocationState state, Vector2 position)
+        {
+            addEvent.Invoke(null, new object[] { 0, state, position });
+        }
+
+        public override void Update(GameTime gameTime)
+        {
+            MouseState mouse = Mouse.GetState();
+            bool down = mouse.LeftButton == ButtonState.Pressed;
+            if (down || isDown)
+            {
+                Touch(down ? (isDown ? TouchLocationState.Moved : TouchLocationState.Pressed) : TouchLocationState.Released,
+                    new Vector2(mouse.X, mouse.Y));
+            }
+            isDown = down;
+        }
+    }
+}
