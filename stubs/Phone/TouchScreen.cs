@@ -1,6 +1,6 @@
 // Stand-in for the phone's touch screen: MonoGame DesktopGL feeds no touch, so each frame this
 // component turns the left mouse button into one finger on MonoGame's TouchPanel (Pressed when it
-// goes down, Moved while held, Released when it comes up), through TouchPanel's internal AddEvent.
+// goes down, Moved when it moves while held, Released when it comes up), through TouchPanel's internal AddEvent.
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -15,6 +15,7 @@ namespace PhoneStubs
             new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) }, null);
 
         private bool isDown;
+        private Vector2 position;
 
         public TouchScreen(Game game) : base(game)
         {
@@ -32,10 +33,11 @@ namespace PhoneStubs
         {
             MouseState mouse = Mouse.GetState();
             bool down = mouse.LeftButton == ButtonState.Pressed;
-            if (down || isDown)
+            Vector2 lastPosition = position;
+            position = new Vector2(mouse.X, mouse.Y);
+            if (down != isDown || (down && position != lastPosition))
             {
-                Touch(down ? (isDown ? TouchLocationState.Moved : TouchLocationState.Pressed) : TouchLocationState.Released,
-                    new Vector2(mouse.X, mouse.Y));
+                Touch(down ? (isDown ? TouchLocationState.Moved : TouchLocationState.Pressed) : TouchLocationState.Released, position);
             }
             isDown = down;
         }
