@@ -145,8 +145,9 @@ namespace DalviVik
         /// <param name="paramScale"></param>
         public void ScaleMap(Vector2 paramScale)
         {
-            // The offset must move before Scale changes, because Offset needs the old scale.
-            position += Offset(position, Position, this.Scale, paramScale);
+            // The offset must move before Scale changes, because Offset needs the old scale. The
+            // camera centre stays fixed.
+            position += Offset(position, new Vector2(camera.Center.X, camera.Center.Y), this.Scale, paramScale);
             Scale = paramScale;
         }
         /// <summary>
