@@ -178,17 +178,16 @@ namespace DalviVik
                             try
                             {
                                 // This is an insertion sort on reading; equal scores keep file
-                                // order because the search stops at the first score not above the
-                                // new one.
+                                // order because the search stops at the first score below the new
+                                // one.
                                 for (int i = 0; !reader.EndOfStream && i < paramCount; i++)
                                 {
                                     string playerName = reader.ReadLine();                      //獲取玩家名稱
                                     double playerScore = Convert.ToDouble(reader.ReadLine(),    //獲取玩家分數
                                         CultureInfo.InvariantCulture);
                                     int k=0;
-                                    // Finds the first slot whose score is not strictly higher than
-                                    // the new score.
-                                    for (; k < i && core.PlayerScore[k] > playerScore; k++) ;   //找到要移位的索引索引的地點
+                                    // Finds the first slot whose score is lower than the new score.
+                                    for (; k < i && core.PlayerScore[k] >= playerScore; k++) ;   //找到要移位的索引索引的地點
 
                                     for (int j=i;j>k;j--)                                       //從已知要插入的地點往後移
                                     {                                                           //將前面的結果往後移
