@@ -342,8 +342,8 @@ namespace To24Game.Tests
                 });
                 Assert.Equal(Color.Black, pixels[50, 20]);
                 Assert.Equal(Color.Transparent, pixels[50, 25]);
-                Assert.Equal(Color.Black, pixels[30, 60]);
-                Assert.Equal(Color.Transparent, pixels[35, 60]);
+                Assert.Equal(Color.Black, pixels[20, 60]);
+                Assert.Equal(Color.Transparent, pixels[25, 60]);
                 Drawing frames = new Drawing(Sheet(screen.GraphicsDevice), Color.White, 10, 0.5f, new Rectangle(0, 0, 4, 4));
                 frames.UpdateTime = 2;
                 List<Point> steps = new List<Point>();
