@@ -1,6 +1,7 @@
 // Stand-in for the phone's touch screen: MonoGame DesktopGL feeds no touch, so each frame this
 // component turns the left mouse button into one finger on MonoGame's TouchPanel (Pressed when it
-// goes down, Moved when it moves while held, Released when it comes up), through TouchPanel's internal AddEvent.
+// goes down, Moved when it moves while held, Released when it comes up), through TouchPanel's
+// internal AddEvent.
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;

@@ -76,11 +76,8 @@ namespace To24Game.Tests
                     yield return State(GameState.MainGame);
                     Assert.Equal(mode, Body(game).gameMode);
                     Assert.InRange(Field<int>(game, "PlayerLife"), low, high);
-                    // Back key, cancel the box, then the overlay's OK ends the game (score 0: no name asked).
-                    yield return PressBack();
-                    yield return Until(() => !Guide.IsVisible);
-                    yield return Tap(OverlayOk);
-                    yield return State(GameState.HardenessMenu);
+                    // Score 0: no name is asked.
+                    yield return EndByOverlay();
                 }
                 yield return Tap(LevelBack);
                 Assert.Equal(GameState.MainMenu, Procedures.ProceduresState);
@@ -241,10 +238,7 @@ namespace To24Game.Tests
                 ScoreData.SaveHighscore(old, "ModeTime");
                 yield return Start(ModeTime);
                 yield return Solve(game);
-                yield return PressBack();
-                yield return Until(() => !Guide.IsVisible);
-                yield return Tap(OverlayOk);
-                yield return State(GameState.HardenessMenu);
+                yield return EndByOverlay();
                 yield return Until(() => !Guide.IsVisible);
                 ScoreData.LoadHighscore(ref table, "ModeTime");
             }
@@ -343,10 +337,7 @@ namespace To24Game.Tests
             IEnumerable Script(GameMain game)
             {
                 yield return Start(ModeTime);
-                yield return PressBack();
-                yield return Until(() => !Guide.IsVisible);
-                yield return Tap(OverlayOk);
-                yield return State(GameState.HardenessMenu);
+                yield return EndByOverlay();
             }
             Assert.Matches("Ad: shown[^\\n]*\\n(.|\\n)*Ad: hidden", output);
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DalviVik;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using static To24Game.Tests.Driver;
 
 namespace To24Game.Tests
@@ -46,6 +47,18 @@ namespace To24Game.Tests
             yield return State(GameState.MainGame);
             yield return Tap(400, 200);
             yield return Tap(400, 200);
+        }
+
+        /// <summary>
+        /// Ends a game through the exit overlay: the Back key, its box cancelled, then the overlay's OK,
+        /// back to the level menu.
+        /// </summary>
+        public static IEnumerable EndByOverlay()
+        {
+            yield return PressBack();
+            yield return Until(() => !Guide.IsVisible);
+            yield return Tap(OverlayOk);
+            yield return State(GameState.HardenessMenu);
         }
 
         public static IEnumerable Key(GameMain game, string keyName)
