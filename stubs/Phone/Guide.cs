@@ -17,7 +17,7 @@ namespace Microsoft.Xna.Framework.GamerServices
         static volatile bool isVisible;
 
         /// <summary>
-        /// True while a box waits for its answer.
+        /// True while a box waits for its answer and while its callback runs.
         /// </summary>
         public static bool IsVisible
         {
@@ -73,8 +73,15 @@ namespace Microsoft.Xna.Framework.GamerServices
             }, state, TaskCreationOptions.LongRunning);
             task.ContinueWith(delegate(Task<object> done)
             {
-                isVisible = false;
-                callback(done);
+                // The box counts as open until its answer has been handed to the callback.
+                try
+                {
+                    callback(done);
+                }
+                finally
+                {
+                    isVisible = false;
+                }
             });
             return task;
         }

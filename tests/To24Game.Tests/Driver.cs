@@ -36,6 +36,8 @@ namespace To24Game.Tests
             GameMain game = new GameMain();
             game.Components.Add(new TouchScreen(game));
             Run(game, script(game));
+            // Its finalizer would save "TFtest" on the finalizer thread while a later test uses IniData.
+            GC.SuppressFinalize(Get<ControlState>(game, "controlState"));
             return output.ToString();
         }
 
