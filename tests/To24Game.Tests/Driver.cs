@@ -32,17 +32,22 @@ namespace To24Game.Tests
             StringWriter output = new StringWriter();
             Console.SetOut(TextWriter.Synchronized(output));
             Console.SetIn(new StringReader(input));
-            // Not disposed: MonoGame's Dispose shuts OpenAL down for the whole process.
             GameMain game = new GameMain();
             game.Components.Add(new TouchScreen(game));
             Run(game, script(game));
-            // Its finalizer would save "TFtest" on the finalizer thread while a later test uses IniData.
-            GC.SuppressFinalize(Get<ControlState>(game, "controlState"));
             return output.ToString();
         }
 
+        /// <summary>
+        /// Every game run stays reachable, neither disposed nor finalized: MonoGame's Dispose shuts OpenAL
+        /// down for the whole process, a finalized Game clears Game.Instance under the running one, and
+        /// ControlState's finalizer would save "TFtest" while a later test uses IniData.
+        /// </summary>
+        static readonly List<Game> games = new List<Game>();
+
         public static void Run(Game game, IEnumerable script)
         {
+            games.Add(game);
             game.Components.Add(new Script(game, script));
             game.Run();
         }
