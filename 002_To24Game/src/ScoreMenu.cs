@@ -102,9 +102,9 @@ namespace To24Game
                 showScore += "\n";
             }
             spriteBatch.DrawString(spriteFont, showName, new Vector2(640 / 2 - 600 / 2 + 470 / 2, 480 / 2 - 360 / 2 + 160), new Color(160, 160, 160, 160), 0f, Vector2.Zero, 0.85f, SpriteEffects.None, 0.7f);
-            // The origin is the width of the score text, so the column is right-aligned at this x
-            // position. Long scores grow to the left.
-            spriteBatch.DrawString(spriteFont, showScore, new Vector2(640 / 2 - 600 / 2 + 530 + 470 / 2 + 130, 480 / 2 - 360 / 2 + 160), new Color(160, 160, 160, 160), 0f, new Vector2(spriteFont.MeasureString(showScore).X, 0f), 0.85f, SpriteEffects.None, 0.7f);
+            // The origin is the width of the score text, so the column is right-aligned at x = 640,
+            // inside the message panel (x 129 to 671). Long scores grow to the left.
+            spriteBatch.DrawString(spriteFont, showScore, new Vector2(640, 480 / 2 - 360 / 2 + 160), new Color(160, 160, 160, 160), 0f, new Vector2(spriteFont.MeasureString(showScore).X, 0f), 0.85f, SpriteEffects.None, 0.7f);
         }
     }
 }

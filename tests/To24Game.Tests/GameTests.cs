@@ -10,6 +10,7 @@ using DalviVik;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Media;
 using Xunit;
 using static To24Game.Tests.Driver;
@@ -248,15 +249,37 @@ namespace To24Game.Tests
         }
 
         [Fact]
-        public void Job09_ScoreTableTabsShowEachMode()
+        public void Job09_ScoreTableShowsStoredScoresInThePanelAndTabsSwitchMode()
         {
             Play(game => Script(game));
             IEnumerable Script(GameMain game)
             {
+                Score stored = new Score(6);
+                stored.PlayerName[0] = "Ann";
+                stored.PlayerScore[0] = 300;
+                stored.PlayerName[1] = "Bob";
+                stored.PlayerScore[1] = 100;
+                ScoreData.SaveHighscore(stored, "ModeTime");
                 yield return State(GameState.MainMenu);
                 yield return Tap(ScoreButton);
-                ScoreMenu menu = Get<ScoreMenu>(Get<ControlState>(game, "controlState"), "scoreMenu");
+                ControlState control = Get<ControlState>(game, "controlState");
+                ScoreMenu menu = Get<ScoreMenu>(control, "scoreMenu");
                 Assert.Equal(GameMode.ModeTime, Get<GameMode>(menu, "gameMode"));
+                // Only text has pixels (the art is blank). The scores stand right of the names, on
+                // the rows of Ann and Bob, inside the message panel (x 129 to 671).
+                SpriteFont font = Get<SpriteFont>(control, "spriteFont");
+                Color[,] pixels = LibraryTests.Render(game.GraphicsDevice,
+                    batch => menu.Draw(new GameTime(), batch, font), 800, 480);
+                float row = font.LineSpacing * 0.85f;
+                bool[] rowsWithScore = new bool[6];
+                for (int x = 400; x < 800; x++)
+                    for (int y = 220; y < 220 + 6 * row; y++)
+                        if (pixels[x, y].A > 0)
+                        {
+                            Assert.InRange(x, 400, 671);
+                            rowsWithScore[(int)((y - 220) / row)] = true;
+                        }
+                Assert.Equal(new[] { true, true, false, false, false, false }, rowsWithScore);
                 yield return Tap(250, 120);
                 Assert.Equal(GameMode.LossTime, Get<GameMode>(menu, "gameMode"));
                 yield return Tap(550, 120);

@@ -52,11 +52,11 @@ namespace To24Game.Tests
         }
 
         /// <summary>
-        /// Draws into a 100x100 render target and reads its pixels back.
+        /// Draws into a render target (100x100 unless given) and reads its pixels back.
         /// </summary>
-        static Color[,] Render(GraphicsDevice device, Action<SpriteBatch> draw)
+        internal static Color[,] Render(GraphicsDevice device, Action<SpriteBatch> draw, int width = 100, int height = 100)
         {
-            RenderTarget2D target = new RenderTarget2D(device, 100, 100);
+            RenderTarget2D target = new RenderTarget2D(device, width, height);
             device.SetRenderTarget(target);
             device.Clear(Color.Transparent);
             SpriteBatch batch = new SpriteBatch(device);
@@ -64,11 +64,11 @@ namespace To24Game.Tests
             draw(batch);
             batch.End();
             device.SetRenderTarget(null);
-            Color[] data = new Color[100 * 100];
+            Color[] data = new Color[width * height];
             target.GetData(data);
-            Color[,] pixels = new Color[100, 100];
+            Color[,] pixels = new Color[width, height];
             for (int i = 0; i < data.Length; i++)
-                pixels[i % 100, i / 100] = data[i];
+                pixels[i % width, i / width] = data[i];
             return pixels;
         }
 
