@@ -25,19 +25,20 @@ namespace DalviVik
         {
             get
             {
-                // Subtracting the origin is exact only at scale 1, because the origin is in
-                // unscaled texture pixels while width and height are scaled.
+                // The origin is in unscaled texture pixels, so it is scaled like width and height.
                 return new Rectangle(
-                    (int)(position.X - origin.X),
-                    (int)(position.Y - origin.Y),
+                    (int)(position.X - origin.X * scale.X),
+                    (int)(position.Y - origin.Y * scale.Y),
                     (int)(sourceRectangle.Width * scale.X),
                     (int)(sourceRectangle.Height * scale.Y));
             }
             set
             {
-                // The box corner becomes the position even though drawing is about the origin, so
-                // setting then reading Bounds moves the box by the origin.
-                this.position = new Vector2(value.X, value.Y);
+                // Drawing is about the origin, so the position is the box corner moved in by the
+                // origin at the new scale.
+                this.position = new Vector2(
+                    value.X + origin.X * ((float)value.Width / sourceRectangle.Width),
+                    value.Y + origin.Y * ((float)value.Height / sourceRectangle.Height));
                 // An empty source rectangle divides by zero and gives an infinite or NaN scale.
                 scale.X = (float)value.Width / sourceRectangle.Width;
                 scale.Y = (float)value.Height / sourceRectangle.Height;
@@ -105,8 +106,8 @@ namespace DalviVik
                 Color.White,
                 paramLayerDepth)
         {
-            // Same as the first form but with a given position; the origin stays at the texture
-            // centre.
+            // Same as the first form but with a given position; the origin stays at the centre of
+            // the source rectangle.
             this.Control = GameState.NULL;
             this.scale = paramScale;
             this.IsDown = false;

@@ -301,8 +301,8 @@ namespace DalviVik
             float angle = (float)Math.Atan2(point2.Y - point1.Y, point2.X - point1.X);//取得弧度
             float time = 0;
             float length = (point2 - point1).Length();
-            // With paramDotted of zero the step length is 0, so time never grows and the loop does
-            // not end.
+            // A paramDotted of zero is read as 1, as Dotted does, so the loop always has a step.
+            if (paramDotted == 0) paramDotted = 1;
             point2.X = (float)Math.Cos(angle) * paramDotted;
             point2.Y = (float)Math.Sin(angle) * paramDotted;
 

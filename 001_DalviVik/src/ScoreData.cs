@@ -77,6 +77,12 @@ namespace DalviVik
                         }
                     }//釋放stream
                 }
+                else
+                {
+                    // With no file yet the new score is the table's first row, as in an empty file.
+                    core.PlayerName[0] = paramPlayName;                                         //將資料填入第一筆
+                    core.PlayerScore[0] = paramScore;
+                }
                 // FileMode.Create truncates, so even after a format error the partly built table
                 // overwrites the file.
                 using (IsolatedStorageFileStream stream =                                           //用於取得資源儲存區塊

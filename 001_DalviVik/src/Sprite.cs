@@ -85,9 +85,9 @@ namespace DalviVik
             color = paramColor;
             rotation = 0;
             scale = Vector2.One;
-            // The origin is the centre of the whole texture, not of the source rectangle, so a
-            // sprite cut from a sheet rotates and aligns about the sheet centre.
-            origin = new Vector2(paramTexture.Bounds.Center.X, paramTexture.Bounds.Center.Y);
+            // The origin is the centre of the source rectangle, so a sprite cut from a sheet
+            // rotates and aligns about its own centre.
+            origin = new Vector2(paramSourceRectangle.Width, paramSourceRectangle.Height) / new Vector2(2, 2);
             effects = SpriteEffects.None;
             layerDepth = paramLayerDepth;
         }

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.IsolatedStorage;
+using System.Threading.Tasks;
 using DalviVik;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
@@ -196,6 +197,10 @@ namespace To24Game.Tests
             // The table built up to the bad line still replaces the file.
             Assert.Equal(new[] { "A", "E", "B", "", "", "" }, Table("Test").PlayerName);
             Assert.Equal(new double[] { 100, 50, 0, 0, 0, 0 }, Table("Test").PlayerScore);
+            // With no file yet the score is the first row.
+            Clean();
+            Assert.True(ScoreData.AddSorce("F", 30, 2, 6, "Test"));
+            Assert.Equal(new[] { "F", "", "", "", "", "" }, Table("Test").PlayerName);
             Clean();
             Assert.False(ScoreData.DescendingSort(6, "Test"));
             Score empty = new Score(6);
@@ -276,6 +281,9 @@ namespace To24Game.Tests
                 Assert.Equal(Color.Blue, pixels[41, 41]);
                 Assert.Equal(Color.Blue, pixels[58, 58]);
                 Assert.Equal(Color.Transparent, pixels[61, 50]);
+                // Bounds set with a new size places the frame's edges where asked.
+                frame.Bounds = new Rectangle(10, 70, 40, 20);
+                Assert.Equal(new Rectangle(10, 70, 40, 20), frame.Bounds);
                 yield break;
             }
         }
@@ -344,6 +352,10 @@ namespace To24Game.Tests
                 Assert.Equal(Color.Transparent, pixels[50, 25]);
                 Assert.Equal(Color.Black, pixels[20, 60]);
                 Assert.Equal(Color.Transparent, pixels[25, 60]);
+                // A spacing of zero steps by 1, so the dots join into a line and the call returns.
+                pixels = Render(screen.GraphicsDevice, batch => Assert.True(Task.Run(() =>
+                    line.DrawDottedLine(batch, new Vector2(10, 60), new Vector2(90, 60), Color.Black, 4, 0.5f, 0)).Wait(10000)));
+                Assert.Equal(Color.Black, pixels[25, 60]);
                 Drawing frames = new Drawing(Sheet(screen.GraphicsDevice), Color.White, 10, 0.5f, new Rectangle(0, 0, 4, 4));
                 frames.UpdateTime = 2;
                 List<Point> steps = new List<Point>();
@@ -366,16 +378,24 @@ namespace To24Game.Tests
             OnScreen(screen => Script(screen));
             IEnumerable Script(Screen screen)
             {
-                ControlSprite button = new ControlSprite(Sheet(screen.GraphicsDevice), new Rectangle(4, 0, 4, 4), Vector2.One,
+                // A button cut from the sheet at scale 2 is drawn about its own centre, and its Bounds
+                // hold what is drawn, also once they are set.
+                ControlSprite button = new ControlSprite(Sheet(screen.GraphicsDevice), new Rectangle(4, 0, 4, 4), new Vector2(2),
                     0.5f, GameState.Start, new Vector2(24, 24));
                 Assert.Equal(GameState.Start, button.Control);
-                Assert.Equal(new Rectangle(20, 20, 4, 4), button.Bounds);
+                Assert.Equal(new Rectangle(20, 20, 8, 8), button.Bounds);
                 Color[,] pixels = Render(screen.GraphicsDevice, batch => button.Draw(null, batch));
+                Assert.Equal(Color.Transparent, pixels[19, 19]);
                 Assert.Equal(Color.Lime, pixels[20, 20]);
-                Assert.Equal(Color.Lime, pixels[23, 23]);
-                Assert.Equal(Color.Transparent, pixels[24, 24]);
+                Assert.Equal(Color.Lime, pixels[27, 27]);
+                Assert.Equal(Color.Transparent, pixels[28, 28]);
+                button.Bounds = new Rectangle(40, 50, 12, 6);
+                Assert.Equal(new Rectangle(40, 50, 12, 6), button.Bounds);
                 pixels = Render(screen.GraphicsDevice, batch => button.Draw(null, batch, Color.Black));
-                Assert.Equal(Color.Black, pixels[21, 21]);
+                Assert.Equal(Color.Transparent, pixels[39, 49]);
+                Assert.Equal(Color.Black, pixels[40, 50]);
+                Assert.Equal(Color.Black, pixels[51, 55]);
+                Assert.Equal(Color.Transparent, pixels[52, 56]);
                 Assert.Equal(Color.White, button.color);
                 yield break;
             }
