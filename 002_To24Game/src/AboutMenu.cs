@@ -106,8 +106,9 @@ namespace To24Game
         {
             if (!e.Cancelled && e.Error == null)  //判断操作是否已经被取消，或者引发异常
             {
-                StreamReader streamReader = new StreamReader(e.Result);
-                string webCode = streamReader.ReadToEnd();
+                string webCode;
+                using (StreamReader streamReader = new StreamReader(e.Result))
+                    webCode = streamReader.ReadToEnd();
                 // A reply of exactly "1" means an update exists and opens the store page. Any
                 // other text, including whitespace around the 1, shows the "latest version" box
                 // instead.

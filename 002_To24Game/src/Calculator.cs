@@ -323,9 +323,9 @@ namespace To24Game
                         m_Stack.Push(value);    //操作数入栈
                     }
                 }
-                // If there are extra operands, for example "3 4" becomes "3#4#", the top value 4
-                // is returned and the rest are cleared, so the result has no error flag.
-                if (m_Stack.Count == 0)
+                // Exactly one value must be left; extra operands, for example "3 4" becoming "3#4#",
+                // mean two numbers with no operator between them.
+                if (m_Stack.Count != 1)
                     return null;
                 double result = m_Stack.Pop();
                 m_Stack.Clear();
@@ -335,6 +335,14 @@ namespace To24Game
             {
                 return null;
             }
+        }
+        /// <summary>
+        /// A value within 1e-6 of 24 counts as 24: a division such as 8/(3-8/3) misses it by
+        /// rounding, while any other value that four cards from 1 to 13 make lies much further off.
+        /// </summary>
+        public static bool Is24(double value)
+        {
+            return Math.Abs(value - 24) < 1e-6;
         }
         /// <summary>
         /// 判断传入的4个1到13的整数是否可以加减成24
@@ -359,8 +367,11 @@ namespace To24Game
                 }
             }
             double[] num = new double[4];
-            double[] numend = new double[2];
-            double[,] result = new double[4, 4];
+            double[] numend = new double[4];
+            // The partial result as the left operand (+ - * /), then as the right one (- /).
+            double[,] result = new double[4, 6];
+            // The operator of each index above, so that the answer names the one that was used.
+            string operators = "+-*/-/";
             Answer = string.Empty;
             for (int one = 0; one < 4; one++)
             {
@@ -380,9 +391,9 @@ namespace To24Game
                         num[0] = numone + numtwo;
                         num[1] = numone - numtwo;
                         num[2] = numone * numtwo;
-                        // Division by a zero card gives Infinity or NaN rather than throwing,
-                        // because these are doubles. Comparing with == 24 is exact, so a fraction
-                        // such as 8/3*9 may miss 24 by rounding.
+                        // Division by zero gives Infinity or NaN rather than throwing, because
+                        // these are doubles. Is24 allows for a fraction such as 8/3 that misses 24
+                        // by rounding.
                         num[3] = numone / numtwo;
                         for (int three = 0; three < 4; three++)
                         {
@@ -394,6 +405,8 @@ namespace To24Game
                                 result[j, 1] = num[j] - numthr;
                                 result[j, 2] = num[j] * numthr;
                                 result[j, 3] = num[j] / numthr;
+                                result[j, 4] = numthr - num[j];
+                                result[j, 5] = numthr / num[j];
                             }
                             for (int f = 0; f < 4; f++)
                             {
@@ -402,49 +415,22 @@ namespace To24Game
                                 double numfou = choice[f];
                                 for (int i = 0; i < 4; i++)
                                 {
-                                    for (int j = 0; j < 4; j++)
+                                    for (int j = 0; j < 6; j++)
                                     {
-                                        if (result[i, j] + numfou == 24 || result[i, j] - numfou == 24 || result[i, j] * numfou == 24 || result[i, j] / numfou == 24)
+                                        // numfou on the right of the partial result, then on its left.
+                                        double[] last = { result[i, j] + numfou, result[i, j] - numfou, result[i, j] * numfou, result[i, j] / numfou, numfou - result[i, j], numfou / result[i, j] };
+                                        for (int k = 0; k < 6; k++)
                                         {
-                                            Answer += "((" + numone.ToString();
-                                            // The operator is recovered by comparing values, so
-                                            // more than one symbol can be written when results
-                                            // coincide. For example, 2+2 and 2*2 both give 4 and
-                                            // produce "2+*2".
-                                            if (num[i] == numone + numtwo)
-                                                Answer += "+";
-                                            if (num[i] == numone - numtwo)
-                                                Answer += "-";
-                                            if (num[i] == numone * numtwo)
-                                                Answer += "*";
-                                            if (num[i] == numone / numtwo)
-                                                Answer += "/";
-                                            if (j == 0)
-                                                Answer += numtwo.ToString() +
-                                                ")+" + numthr.ToString();
-                                            if (j == 1)
-                                                Answer += numtwo.ToString() +
-                                                ")-" + numthr.ToString();
-                                            if (j == 2)
-                                                Answer += numtwo.ToString() +
-                                                ")*" + numthr.ToString();
-                                            if (j == 3)
-                                                Answer += numtwo.ToString() +
-                                                ")/" + numthr.ToString();
-                                            if (result[i, j] + numfou == 24)
-                                                Answer += ")+" +
-                                                numfou.ToString();
-                                            if (result[i, j] - numfou == 24)
-                                                Answer += ")-" +
-                                                numfou.ToString();
-                                            if (result[i, j] * numfou == 24)
-                                                Answer += ")*" +
-                                                numfou.ToString();
-                                            if (result[i, j] / numfou == 24)
-                                                Answer += ")/" +
-                                                numfou.ToString();
-                                            count++;
-                                            return true;
+                                            if (Is24(last[k]))
+                                            {
+                                                Answer = "(" + numone.ToString() + operators[i] + numtwo.ToString() + ")";
+                                                Answer = j < 4 ? "(" + Answer + operators[j] + numthr.ToString() + ")" :
+                                                    "(" + numthr.ToString() + operators[j] + Answer + ")";
+                                                Answer = k < 4 ? Answer + operators[k] + numfou.ToString() :
+                                                    numfou.ToString() + operators[k] + Answer;
+                                                count++;
+                                                return true;
+                                            }
                                         }
                                     }
                                 }
@@ -453,8 +439,7 @@ namespace To24Game
                     }
                 }
             }
-            // The second form allows only * or / inside each pair, joined by + or -. Pairs such as
-            // (a+b)*(c-d) are not tried.
+            // The second form joins two pairs, (a o b) o (c o d), with any of the four operators.
             for (int one = 0; one < 4; one++)
             {
                 double numone = choice[one];
@@ -462,8 +447,10 @@ namespace To24Game
                 {
                     if (two == one) continue;
                     double numtwo = choice[two];
-                    num[0] = numone * numtwo;
-                    num[1] = numone / numtwo;
+                    num[0] = numone + numtwo;
+                    num[1] = numone - numtwo;
+                    num[2] = numone * numtwo;
+                    num[3] = numone / numtwo;
                     for (int three = 0; three < 4; three++)
                     {
                         if (three == one || three == two) continue;
@@ -473,32 +460,24 @@ namespace To24Game
 
                             if (f == one || f == two || f == three) continue;
                             double numfou = choice[f];
-                            numend[0] = numthr * numfou;
-                            numend[1] = numthr / numfou;
-                            for (int i = 0; i < 2; i++)
+                            numend[0] = numthr + numfou;
+                            numend[1] = numthr - numfou;
+                            numend[2] = numthr * numfou;
+                            numend[3] = numthr / numfou;
+                            for (int i = 0; i < 4; i++)
                             {
-                                for (int j = 0; j < 2; j++)
+                                for (int j = 0; j < 4; j++)
                                 {
-                                    if (num[i] + numend[j] == 24 || num[i] - numend[j] == 24)
+                                    double[] last = { num[i] + numend[j], num[i] - numend[j], num[i] * numend[j], num[i] / numend[j] };
+                                    for (int k = 0; k < 4; k++)
                                     {
-                                        Answer += "(" + numone.ToString();
-                                        if (num[i] == numone * numtwo)
-                                            Answer += "*";
-                                        if (num[i] == numone / numtwo)
-                                            Answer += "/";
-                                        if (num[i] + numend[j] == 24)
-                                            Answer += numtwo.ToString() +
-                                            ")+(" + numthr.ToString();
-                                        if (num[i] - numend[j] == 24)
-                                            Answer += numtwo.ToString() +
-                                            ")-(" + numthr.ToString();
-
-                                        if (numend[j] == numthr * numfou)
-                                            Answer += "*" + numfou.ToString() + ")";
-                                        if (numend[j] == numthr / numfou)
-                                            Answer += "/" + numfou.ToString() + ")";
-                                        count++;
-                                        return true;
+                                        if (Is24(last[k]))
+                                        {
+                                            Answer = "(" + numone.ToString() + operators[i] + numtwo.ToString() + ")" + operators[k] +
+                                                "(" + numthr.ToString() + operators[j] + numfou.ToString() + ")";
+                                            count++;
+                                            return true;
+                                        }
                                     }
                                 }
                             }

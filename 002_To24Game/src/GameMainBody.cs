@@ -423,10 +423,9 @@ namespace To24Game
                                             // evaluated. That clears the input and counts as a
                                             // wrong answer, the same as a valid but non-24 value.
                                             double? tempDouble = Calculator.Calculate(expressionStr);
-                                            // The result is compared exactly with 24. A value such
-                                            // as 8 / (3 - 8 / 3) is correct only if Calculator
-                                            // gives exactly 24.
-                                            if (tempDouble.HasValue && tempDouble.Value == 24)
+                                            // Is24 lets a value such as 8 / (3 - 8 / 3), which
+                                            // misses 24 by rounding, count as right.
+                                            if (tempDouble.HasValue && Calculator.Is24(tempDouble.Value))
                                             {
                                                 message = expressionStr + "=24";
                                                 // A stored Sound value of 0 means sound is on.

@@ -154,6 +154,17 @@ namespace To24Game.Tests
                 Assert.Equal(GameHours.GotIt, Field<GameHours>(game, "gameHours"));
                 Assert.Equal(1, Field<int>(game, "rightTime"));
                 Assert.InRange(Field<int>(game, "PlayerLife"), 119000, 120000);
+                // 3, 3, 8, 8 make 24 only as 8/(3-(8/3)), whose division misses 24 by rounding.
+                yield return Tap(400, 200);
+                yield return Tap(400, 200);
+                yield return Until(() => Field<GameHours>(game, "gameHours") == GameHours.Gameing);
+                PuKePai[] cards = { PuKePai.HX3, PuKePai.HT3, PuKePai.HX8, PuKePai.HT8 };
+                for (int i = 0; i < 8; i++)
+                    Keys(game)[i].keyName = cards[i % 4];
+                Assert.True(Calculator.IsCanTo24(new double[] { 3, 3, 8, 8 }));
+                yield return Solve(game);
+                Assert.EndsWith("=24", Field<string>(game, "message"));
+                Assert.Equal(2, Field<int>(game, "rightTime"));
             }
         }
 

@@ -95,8 +95,7 @@ namespace To24Game.Tests
                 else
                 {
                     yield return Key(game, c.ToString());
-                    // "2+*2" names two operators that give the same value: the first is enough.
-                    for (i++; i < answer.Length && "+-*/".Contains(c) && "+-*/".Contains(answer[i]); i++) ;
+                    i++;
                 }
             }
             yield return Key(game, "=");

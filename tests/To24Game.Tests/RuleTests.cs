@@ -41,11 +41,14 @@ namespace To24Game.Tests
         [Fact]
         public void IsCanTo24FindsAnAnswerOrNone()
         {
-            Assert.True(Calculator.IsCanTo24(new double[] { 4, 3, 2, 1 }));
-            Assert.Equal(24, Calculator.Calculate(Calculator.Answer));
-            // Only (a*b)+(c*d) solves 2, 2, 5, 7.
-            Assert.True(Calculator.IsCanTo24(new double[] { 2, 2, 5, 7 }));
-            Assert.Equal(24, Calculator.Calculate(Calculator.Answer));
+            // Only (a*b)+(c*d) solves 2, 2, 5, 7; 2, 2, 2, 3 starts with 2+2, which 2*2 equals; 1, 5, 5, 5
+            // needs the partial result on the right, 5*(5-1/5); 1, 1, 2, 7 needs two sums, (1+2)*(1+7).
+            foreach (double[] hand in new[] { new double[] { 4, 3, 2, 1 }, new double[] { 2, 2, 5, 7 },
+                new double[] { 2, 2, 2, 3 }, new double[] { 1, 5, 5, 5 }, new double[] { 1, 1, 2, 7 } })
+            {
+                Assert.True(Calculator.IsCanTo24(hand));
+                Assert.Equal(24, Calculator.Calculate(Calculator.Answer));
+            }
             Assert.False(Calculator.IsCanTo24(new double[] { 1, 1, 1, 1 }));
             Assert.Equal(string.Empty, Calculator.Answer);
         }
