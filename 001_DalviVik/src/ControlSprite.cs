@@ -34,14 +34,12 @@ namespace DalviVik
             }
             set
             {
-                // Drawing is about the origin, so the position is the box corner moved in by the
-                // origin at the new scale.
-                this.position = new Vector2(
-                    value.X + origin.X * ((float)value.Width / sourceRectangle.Width),
-                    value.Y + origin.Y * ((float)value.Height / sourceRectangle.Height));
                 // An empty source rectangle divides by zero and gives an infinite or NaN scale.
                 scale.X = (float)value.Width / sourceRectangle.Width;
                 scale.Y = (float)value.Height / sourceRectangle.Height;
+                // Drawing is about the origin, so the position is the box corner moved in by the
+                // origin at the new scale.
+                this.position = new Vector2(value.X + origin.X * scale.X, value.Y + origin.Y * scale.Y);
             }
         }
         /// <summary>

@@ -64,12 +64,11 @@ namespace DalviVik
             }
             set
             {
-                // Position is set before Side, so the origin offset is taken at the new scale that
-                // Side is about to give.
-                position = new Vector2(value.X + origin.X * ((float)value.Width / sourceRectangle.Width), value.Y + origin.Y * ((float)value.Height / sourceRectangle.Height));
                 // This assigns scale through the Side setter, so the new width and height become a
                 // ratio of sourceRectangle.
                 Side = new Point(value.Width, value.Height);
+                // Side is set first, so the origin offset is taken at the new scale.
+                position = new Vector2(value.X + origin.X * scale.X, value.Y + origin.Y * scale.Y);
             }
         }
         /// <summary>
